@@ -96,10 +96,9 @@ public class Menu : MonoBehaviour {
 				
 				if (button(new Vector2(Screen.width/10*3 + gap.x,Screen.height/10*4),new Vector2(boxSize.x/2.2f,boxSize.y/2.2f),"Menu")){
 					status = 1;
-				}else if (button(new Vector2(Screen.width/10*3 - boxSize.x/2.2f +boxSize.x - gap.x,Screen.height/10*4),new Vector2(boxSize.x/2.2f,boxSize.y/2.2f),"Next")){
+				}else if (count + 1 < stageList.Length && button(new Vector2(Screen.width/10*3 - boxSize.x/2.2f +boxSize.x - gap.x,Screen.height/10*4),new Vector2(boxSize.x/2.2f,boxSize.y/2.2f),"Next")){
 					this.camera.enabled = false;
-					// The stage index advances before loading; on the last stage this runs past
-					// the end of stageList.
+					// The stage index advances before loading; there is no Next after the last stage.
 					count ++;
 					Application.LoadLevel( stageList[count]);
 					status = 2;
