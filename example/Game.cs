@@ -19,8 +19,8 @@ public static class Game {
 		Engine.prefabs["Player1"] = prefab ();
 		Engine.scenes["Title"] = title;
 		Engine.scenes["m2"] = () => {};
-		foreach (string stage in File.ReadAllLines ("stage.txt").Skip (1)) {
-			Engine.scenes[stage] = Game.stage;
+		foreach (string name in File.ReadAllLines ("stage.txt").Skip (1)) {
+			Engine.scenes[name] = stage;
 		}
 		Engine.Open ("Title");
 	}
