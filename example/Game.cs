@@ -84,7 +84,6 @@ public static class Game {
 	static void stage () {
 		GameObject view = make ("Main Camera", 0, 1, null);
 		view.tag = "MainCamera";
-		view.transform.position = new Vector3 (0, 1, -10);
 		view.AddComponent<Camera> ();
 		view.AddComponent<cameraControl> ();
 		make ("Respawn", 0, 0, null).tag = "Respawn";
