@@ -18,7 +18,7 @@ public class MObject : MonoBehaviour {
 		// The player is looked up every frame because Menu instantiates it after this object may
 		// already exist.
 		player = GameObject.FindWithTag ("Player");
-		if (Input.GetKeyDown (KeyCode.UpArrow) && player.GetComponent<Player>().canMove) {
+		if (Input.GetKeyDown (KeyCode.UpArrow) && player != null && player.GetComponent<Player>().canMove) {
 			if (hold) {
 				rigidbody2D.isKinematic = false;
 				hold = false;
