@@ -34,7 +34,7 @@ public class Menu : MonoBehaviour {
 		}
 
 		else if (status == 1){
-			GUI.Box (new Rect ((float)(Screen.width / 20), Screen.height-(float)Screen.height/2.5f,(float)Screen.width/3,(float)Screen.height/2.5f), "We need this object                        ");
+			GUI.Box (new Rect (Screen.width / 20, Screen.height-Screen.height/2.5f,(float)Screen.width/3,Screen.height/2.5f), "We need this object                        ");
 			if (button(new Vector2(Screen.width-buttonSize.x, Screen.height-buttonSize.y),buttonSize,"Quit")){
 				Application.Quit();
 			}else if (button(new Vector2(Screen.width-buttonSize.x, Screen.height-buttonSize.y*2),buttonSize,"Back")){
@@ -128,7 +128,7 @@ public class Menu : MonoBehaviour {
 	
 	private bool levelButton(byte num){
 		// Buttons are laid out in a 7 by 4 grid; for example stage 9 goes to column 1, row 1.
-		if(GUI.Button(new Rect((float)(Screen.width/7*((num-1)%7)),(float)(Screen.height/4*((num-1)/7%4)),(float)(Screen.width/7),(float)(Screen.height/4)),new GUIContent(stageList[num]))){
+		if(GUI.Button(new Rect(Screen.width/7*((num-1)%7),Screen.height/4*((num-1)/7%4),Screen.width/7,Screen.height/4),new GUIContent(stageList[num]))){
 			return true;
 		}
 		return false;
