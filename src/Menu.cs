@@ -146,8 +146,7 @@ public class Menu : MonoBehaviour {
 	}
 
 	private string[] readFile(string path){
-		string[] Line = System.IO.File.ReadAllLines (path);
-		return Line;
+		return System.IO.File.ReadAllLines (path);
 	}
 
 	private void endGame(bool isWin){
