@@ -105,7 +105,7 @@ public class Menu : MonoBehaviour {
 					
 				}
 			}else {
-				textBox(new Vector2(Screen.width/10*3,Screen.height/10*3),new Vector2(Screen.width/3,Screen.height/3),"Fail");
+				textBox(new Vector2(Screen.width/10*3,Screen.height/10*3),boxSize,"Fail");
 				
 				if (button(new Vector2(Screen.width/10*3 + gap.x, Screen.height/10*4),new Vector2(boxSize.x/2.2f,boxSize.y/2.2f),"Menu")){
 					status = 1;
